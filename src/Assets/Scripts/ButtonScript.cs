@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonScript : MonoBehaviour
+{
+    public void Onclick()
+    {
+        VariabiliComuni.Map.CambiaTurno();
+    }
+}
