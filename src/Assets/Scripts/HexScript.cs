@@ -37,9 +37,10 @@ public class HexScript : MonoBehaviour
             {
                 this.GetComponent<Renderer>().material = VariabiliComuni.UMat.MaterialVector[2 + codFazione * 3];
             }
-            if (VariabiliComuni.CelSel == null)
+            bool primoClick = VariabiliComuni.CelSel == null;
+            if (primoClick)
             { VariabiliComuni.CelSel = this; }
-            if (VariabiliComuni.CelSel.Pos != Pos )//se c'erano precedenti celle sel
+            if (primoClick || VariabiliComuni.CelSel.Pos != Pos )//se c'erano precedenti celle sel
             {
                 {
                     VariabiliComuni.Map.Celle[VariabiliComuni.CelSel.Pos.x, VariabiliComuni.CelSel.Pos.z].GetComponent<Renderer>().material = VariabiliComuni.UMat.MaterialVector[VariabiliComuni.CelSel.codFazione * 3 + (VariabiliComuni.CelSel.InVista[VariabiliComuni.IGiocanti[VariabiliComuni.turno].faz-1 ] ? 0: 1)];
@@ -67,7 +68,7 @@ public class HexScript : MonoBehaviour
                             {
                                 VariabiliComuni.SelUnit.Muovi(Pos);
 
-                                if(VariabiliComuni.SelUnit.PosCella==Pos)
+                                if(VariabiliComuni.SelUnit != null && VariabiliComuni.SelUnit.PosCella==Pos)
                                 {
                                    codFazione =VariabiliComuni.IGiocanti[VariabiliComuni.turno].faz;//faz di chi ha questa casella
                                 }

@@ -19,12 +19,14 @@ public class MapScript : MonoBehaviour {
 
 
 	public HexScript[,] Celle;
+	bool riavvio;//chiesto un nuovo tabellone: la preparazione si ferma
 	
 	void Start () {
 		TerrX.sizeX = TerrX.HexGO [0].GetComponent<Renderer>().bounds.size.x; //Setta grandezza di ogni tile equale per tutti
 		TerrX.sizeZ = TerrX.HexGO [0].GetComponent<Renderer>().bounds.size.z;
 		CreaMappa ();
 		CreaEserciti ();
+		if (riavvio) return;
 		for(int i=0; i<VariabiliComuni.IGiocanti[VariabiliComuni.turno].Unita.Count; i++){
 			VariabiliComuni.IGiocanti[VariabiliComuni.turno].Unita[i].Mov=VariabiliComuni.IGiocanti[VariabiliComuni.turno].Unita[i].tipo.PuntiMovMax;
 		}
@@ -76,6 +78,7 @@ public class MapScript : MonoBehaviour {
 
 	void CreaEserciti(){
 		InizializzaAree ();
+		if (riavvio) return;
 		int areaDaOccupare=0;
 		int g;
 		for (g=0; g < VariabiliComuni.NumUnita.Length; g++) { //Conta il numero totale delle unità di tutte le categorie
@@ -88,8 +91,8 @@ public class MapScript : MonoBehaviour {
 			foreach(UnitType uT in VariabiliComuni.TipiUnita){
 				for(int j=0; j<uT.nEffettiviTot; j++){
 					do{
-						pos.x= Random.Range(VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.x-raggio,VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.x+raggio);
-						pos.z= Random.Range(VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.z-raggio,VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.z+raggio);
+						pos.x= Random.Range(VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.x-raggio,VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.x+raggio+1);
+						pos.z= Random.Range(VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.z-raggio,VariabiliComuni.IGiocanti[cicGioc].PosCelHQ.z+raggio+1);
 					}while(Celle[pos.x,pos.z].UnitaSopra.Count!=0 || Celle[pos.x,pos.z].codFazione != VariabiliComuni.IGiocanti[cicGioc].faz);
 
 					GameObject tmpUnit = Instantiate(uT.prefab);
@@ -192,7 +195,7 @@ public class MapScript : MonoBehaviour {
 		}
 		if(VariabiliComuni.CelSel != null){
 			VariabiliComuni.CelSel.GetComponent<Renderer> ().material = VariabiliComuni.UMat.MaterialVector [Celle[VariabiliComuni.CelSel.Pos.x, VariabiliComuni.CelSel.Pos.z].codFazione*3+2];
-			if(VariabiliComuni.SelUnit != null){
+			if(VariabiliComuni.SelUnit != null && VariabiliComuni.CelSel.UnitaSopra.Count > 0){
 				VariabiliComuni.CelSel.UnitaSopra[0].GetComponent<Renderer> ().material = VariabiliComuni.UMat.MaterialVector [Celle[VariabiliComuni.CelSel.Pos.x, VariabiliComuni.CelSel.Pos.z].codFazione*3+2];
 			}
 		}
@@ -200,6 +203,7 @@ public class MapScript : MonoBehaviour {
 	public void setFazione(IntVector2 pos, int vis, int faz){
 		if(Celle[pos.x, pos.z].codFazione!=0 && Celle[pos.x, pos.z].codFazione!=faz){
 			VariabiliComuni.GM.Restart ();
+			riavvio = true;
 		}
 		Celle[pos.x, pos.z].codFazione=faz;
 		if(vis>0){

@@ -18,7 +18,7 @@ private void Update()// Update is called once per frame
                     RaycastHit hit;
                     if (Physics.Raycast(ray, out hit))
                     {
-                        hit.collider.gameObject.SendMessage("OnMouseDown()");//CERCO L'ESAGONO
+                        hit.collider.gameObject.SendMessage("OnMouseDown");//CERCO L'ESAGONO
                     }
                 }
 
@@ -42,7 +42,7 @@ private void Update()// Update is called once per frame
             {
                 Camera.main.orthographicSize += delta * VariabiliComuni.SensiCamera;
                 Camera.main.orthographicSize = Mathf.Max(Camera.main.orthographicSize, 0.1f);
-                if (Camera.main.orthographicSize < 15)
+                if (Camera.main.orthographicSize > 15)
                 {
                     Camera.main.orthographicSize = 15;
                 }
