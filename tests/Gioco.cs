@@ -49,6 +49,16 @@ static class Gioco
          from v in Vicini(u.PosCella) where Cella(v).UnitaSopra.Count == 0 && Cella(v).codFazione != Io.faz
          select (u, v)).First();
 
+    /// <summary>A match where an MBT of the player on turn faces an enemy MBT set on its empty neighbour.</summary>
+    public static (UnitScript mio, UnitScript nemico) Scontro()
+    {
+        Avvia(5, "press Start");
+        var (mio, meta) = Fronte("MBT");
+        var nemico = Lui.Unita.First(n => n.tipo.nome == "MBT");
+        Poni(nemico, meta);
+        return (mio, nemico);
+    }
+
     /// <summary>Sets a unit on a cell, as a scenario's starting position, without spending its moves.</summary>
     public static void Poni(UnitScript u, IntVector2 p)
     {

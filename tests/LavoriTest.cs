@@ -80,13 +80,10 @@ public class LavoriTest
     [Fact]
     public void Attacco_danneggia_e_subisce_il_contrattacco()
     {
-        Gioco.Avvia(5, "press Start");
-        var (u, meta) = Gioco.Fronte("MBT");
-        var nemico = Gioco.Lui.Unita.First(n => n.tipo.nome == "MBT");
-        Gioco.Poni(nemico, meta);
+        var (u, nemico) = Gioco.Scontro();
         Gioco.Click(u.PosCella);
-        var danno = u.tipo.DannoMax / Gioco.Cella(meta).DefLev;
-        var uscita = Gioco.Click(meta);
+        var danno = u.tipo.DannoMax / Gioco.Cella(nemico.PosCella).DefLev;
+        var uscita = Gioco.Click(nemico.PosCella);
         Assert.Equal(nemico.tipo.VitaStart - danno, nemico.Vita);
         Assert.True(u.Vita < u.tipo.VitaStart);
         Assert.Equal(u.tipo.PuntiMovMax - 1, u.Mov);
@@ -98,15 +95,12 @@ public class LavoriTest
     // The player on turn destroys the last enemy unit, left with one life point next to its MBT.
     static Giocatore Vinci()
     {
-        Gioco.Avvia(6, "name America Mario", "name Russia Ivan", "press Start");
-        var (u, meta) = Gioco.Fronte("MBT");
-        var ultimo = Gioco.Lui.Unita[0];
+        var (mio, ultimo) = Gioco.Scontro();
         Gioco.Lui.Unita.RemoveAll(n => n != ultimo);
-        Gioco.Poni(ultimo, meta);
         ultimo.Vita = 1;
         var vincitore = Gioco.Io;
-        Gioco.Click(u.PosCella);
-        Gioco.Click(meta);
+        Gioco.Click(mio.PosCella);
+        Gioco.Click(ultimo.PosCella);
         return vincitore;
     }
 

@@ -53,10 +53,8 @@ public class RegoleTest
     [Fact]
     public void Combattimento_divide_per_la_difesa_della_cella_e_il_contrattacco_distrugge()
     {
-        Gioco.Avvia(5, "press Start");
-        var (u, meta) = Gioco.Fronte("MBT");
-        var nemico = Gioco.Lui.Unita.First(n => n.tipo.nome == "MBT");
-        Gioco.Poni(nemico, meta);
+        var (u, nemico) = Gioco.Scontro();
+        var meta = nemico.PosCella;
         (Gioco.Cella(meta).DefLev, Gioco.Cella(u.PosCella).DefLev) = (2, 3);
         u.Combattimento(nemico);
         Assert.Equal(20 - 10 / 2, nemico.Vita);
