@@ -43,15 +43,23 @@ public static class Program
             {
                 case null: break;
                 case "look": Guarda(); return;
-                case "slide": cursori[p[1]].cursore.value = Numero(p[2]); cursori[p[1]].cambia(); break;
-                case "name": campi[p[1]].campo.textComponent.text = p.Length > 2 ? p[2] : ""; campi[p[1]].fine(campi[p[1]].campo.textComponent); break;
+                case "slide":
+                    var (cursore, cambia) = cursori[p[1]];
+                    cursore.value = Numero(p[2]);
+                    cambia();
+                    break;
+                case "name":
+                    var (campo, fine) = campi[p[1]];
+                    campo.textComponent.text = p.Length > 2 ? p[2] : "";
+                    fine(campo.textComponent);
+                    break;
                 case "press": bottoni[p[1]](); break;
                 case "key": Input.keys.Add(Enum.Parse<KeyCode>(p[1])); break;
                 case "scroll": Input.scrollWheel = Numero(p[1]); break;
                 case "click": Input.mouseButtons.Add(0); Input.mousePosition = Cella(p); break;
                 case "rclick": Input.mouseButtons.Add(1); break;
+                // A tap and a drag are whole gestures, a frame each: the finger goes down (a drag's off the board), moves, lifts.
                 case "tap": Gesto(Cella(p), new Vector2(0, 0)); break;
-                // A drag is a whole gesture: the finger goes down off the board, moves, and lifts.
                 case "drag": Gesto(new Vector2(-1000, -1000), new Vector2(Numero(p[1]), Numero(p[2]))); break;
                 case "pinch":
                     var d = Numero(p[1]) / 2;
