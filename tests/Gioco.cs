@@ -37,11 +37,14 @@ static class Gioco
     public static HexScript Cella(IntVector2 p) => VariabiliComuni.Map.Celle[p.x, p.z];
     public static string Materiale(IntVector2 p) => Cella(p).GetComponent<UnityEngine.Renderer>().material.name;
 
-    public static IntVector2[] Vicini(IntVector2 p)
+    /// <summary>The six neighbours from NE clockwise, (-1,-1) where the board ends.</summary>
+    public static IntVector2[] Sei(IntVector2 p)
     {
         var h = Cella(p);
-        return new[] { h.VicinoNE(), h.VicinoE(), h.VicinoSE(), h.VicinoSO(), h.VicinoO(), h.VicinoNO() }.Where(v => v.x != -1).ToArray();
+        return new[] { h.VicinoNE(), h.VicinoE(), h.VicinoSE(), h.VicinoSO(), h.VicinoO(), h.VicinoNO() };
     }
+
+    public static IntVector2[] Vicini(IntVector2 p) => Sei(p).Where(v => v.x != -1).ToArray();
 
     /// <summary>A unit of the player on turn with an empty neighbour of another side: where it can move or meet an enemy.</summary>
     public static (UnitScript unita, IntVector2 meta) Fronte(string tipo = null) =>

@@ -30,11 +30,7 @@ public class RegoleTest
     public void Sei_vicini_ai_bordi_e_sulle_righe_pari_e_dispari()
     {
         Gioco.Avvia(1, "press Start");
-        IntVector2[] Vicini(int x, int z)
-        {
-            var h = VariabiliComuni.Map.Celle[x, z];
-            return new[] { h.VicinoNE(), h.VicinoE(), h.VicinoSE(), h.VicinoSO(), h.VicinoO(), h.VicinoNO() };
-        }
+        IntVector2[] Vicini(int x, int z) => Gioco.Sei(new IntVector2(x, z));
         IntVector2 V(int x, int z) => new IntVector2(x, z);
         var fuori = V(-1, -1);
         Assert.Equal(new[] { V(5, 5), V(6, 4), V(5, 3), V(4, 3), V(4, 4), V(4, 5) }, Vicini(5, 4));

@@ -22,7 +22,9 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects => objects.Where(o => o.activeSelf).ToList();
 
         /// <summary>A component of an active object waits for its Start, or a scene load is pending.</summary>
-        public static bool Waiting => loading != null || Objects.Any(o => o.components.Any(c => c is MonoBehaviour && !c.started));
+        public static bool Waiting => loading != null || Unstarted.Any();
+
+        static IEnumerable<Component> Unstarted => Objects.SelectMany(o => o.components).Where(c => c is MonoBehaviour && !c.started);
 
         // Calls a script's callback by its exact name; an exception is printed, as Unity logs it.
         internal static bool Call(Component c, string method)
@@ -37,7 +39,7 @@ namespace UnityEngine
         public static void Frame()
         {
             time += 1f / 60;
-            foreach (var c in Objects.SelectMany(o => o.components).Where(c => c is MonoBehaviour && !c.started).ToList())
+            foreach (var c in Unstarted.ToList())
             {
                 c.started = true;
                 Call(c, "Start");
