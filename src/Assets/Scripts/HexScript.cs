@@ -4,10 +4,10 @@ using UnityEngine.EventSystems;
 
 public class HexScript : MonoBehaviour
 {
-    public int CodTerreno;//p, ?città, ?foresta  :-D :-D
+    public int CodTerreno;//0 pianura, 1 colline, 2 foresta  :-D :-D
     public IntVector2 Pos;
     public int codFazione;
-    public bool[] InVista;//in vista per i iesimi iwwekommen
+    public bool[] InVista;//in vista per l'i-esimo giocatore
     public int CostoMov;//costo di attraversare la cella x movimento
     public int DefLev;
     public List<UnitScript> UnitaSopra;
