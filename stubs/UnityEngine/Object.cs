@@ -43,7 +43,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf { get; private set; } = true;
 
         public GameObject() : this("New Game Object") { }

@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.F3))
         {
-            VariabiliComuni.Visio.GetComponent<Camera>().orthographic = !VariabiliComuni.Visio.GetComponent<Camera>().orthographic;
+            VariabiliComuni.Visio.orthographic = !VariabiliComuni.Visio.orthographic;
         }
 
         if (Input.GetKeyDown(KeyCode.F4))
@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetAxis("Mouse ScrollWheel") < 0)
         {
-            if (VariabiliComuni.Visio.GetComponent<Camera>().orthographic && Camera.main.orthographicSize < 15)
+            if (VariabiliComuni.Visio.orthographic && Camera.main.orthographicSize < 15)
             {
                 Camera.main.orthographicSize += 1;
             }
@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
         }
         if (Input.GetAxis("Mouse ScrollWheel") > 0)
         {
-            if (VariabiliComuni.Visio.GetComponent<Camera>().orthographic && Camera.main.orthographicSize >1)
+            if (VariabiliComuni.Visio.orthographic && Camera.main.orthographicSize >1)
             {
                 Camera.main.orthographicSize -= 1;
             }

@@ -34,13 +34,13 @@ public class UnitScript : MonoBehaviour {
 	public void Combattimento(UnitScript Nemico){ //MIO ATTACCA é ATTACCATO
 		Debug.Log ("Inizio combattimento : " + Nemico.name + " Vita attuale : " + Nemico.Vita + "   --   " + name + "Vita attuale : " + Vita);
 		Debug.Log ("(" + tipo.DannoMax + "*(" + Vita + "/" + tipo.VitaStart + "))/" + VariabiliComuni.Map.Celle[Nemico.PosCella.x, Nemico.PosCella.z].DefLev);
-		int danno = (int)((tipo.DannoMax * ((double)Vita/(double)tipo.VitaStart))/VariabiliComuni.Map.Celle[Nemico.PosCella.x, Nemico.PosCella.z].DefLev);
+		int danno = (int)((tipo.DannoMax * ((double)Vita/tipo.VitaStart))/VariabiliComuni.Map.Celle[Nemico.PosCella.x, Nemico.PosCella.z].DefLev);
 		Debug.Log ("Danno al nemico " + danno);
 		Nemico.Vita -= danno ;
 		GameObject DAMText = new GameObject();
 		DAMText.AddComponent<DamageTextScript> ();
-		MeshRenderer meshRenderer = DAMText.gameObject.AddComponent<MeshRenderer>();
-		TextMesh textMesh = DAMText.gameObject.AddComponent<TextMesh>();
+		MeshRenderer meshRenderer = DAMText.AddComponent<MeshRenderer>();
+		TextMesh textMesh = DAMText.AddComponent<TextMesh>();
 		meshRenderer.material.color = Color.blue;
 		textMesh.text = danno.ToString();
 		DAMText.transform.position = Nemico.transform.position;
@@ -55,14 +55,14 @@ public class UnitScript : MonoBehaviour {
 
 		} else {
 			Debug.Log ("(" +Nemico.tipo.DannoMax+ "*(" +Nemico.Vita+ "/" + Nemico.tipo.VitaStart + "))/" + VariabiliComuni.Map.Celle[PosCella.x, PosCella.z].DefLev);
-			danno=(int)((Nemico.tipo.DannoMax * ((double)Nemico.Vita/(double)Nemico.tipo.VitaStart))/VariabiliComuni.Map.Celle[PosCella.x, PosCella.z].DefLev); //Danno del nemico a seguito della mia difesa
+			danno=(int)((Nemico.tipo.DannoMax * ((double)Nemico.Vita/Nemico.tipo.VitaStart))/VariabiliComuni.Map.Celle[PosCella.x, PosCella.z].DefLev); //Danno del nemico a seguito della mia difesa
 			Debug.Log ("Danno a me " + danno);
 			Vita -= danno;
 			Debug.Log (name + " Vita attuale : " + Vita);
 			GameObject DAM2Text = new GameObject();
 			DAM2Text.AddComponent<DamageTextScript> ();
-			MeshRenderer meshRenderer2 = DAM2Text.gameObject.AddComponent<MeshRenderer>();
-			TextMesh textMesh2 = DAM2Text.gameObject.AddComponent<TextMesh>();
+			MeshRenderer meshRenderer2 = DAM2Text.AddComponent<MeshRenderer>();
+			TextMesh textMesh2 = DAM2Text.AddComponent<TextMesh>();
 			meshRenderer2.material.color = Color.yellow;
 			textMesh2.text = danno.ToString();
 			DAM2Text.transform.position = transform.position;
